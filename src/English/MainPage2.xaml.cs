@@ -155,10 +155,10 @@ namespace English
         {
             try
             {
-                // The index is read and clamped before it is used against the list.
-                int index = GetPage();
                 if (i == 0)
                     list = GetList();
+                // The index is read and clamped before it is used against the list.
+                int index = GetPage();
                 txt_Word.Text = list[index].Word;
                 txt_Phonetic.Text = list[index].Phonetic;
                 txt_Trans.Text = list[index].Trans;
@@ -173,9 +173,9 @@ namespace English
         private int GetPage()
         {
             int page = 0;
-            // This is the fixed upper bound for the stored index. Any value at or above it wraps
+            // The number of words loaded bounds the stored index. Any value at or above it wraps
             // to 0.
-            int maxPage = 5826;
+            int maxPage = list.Count;
             if (IsolatedStorageSettings.ApplicationSettings.Contains("indexGraduate"))
             {
                 page = Convert.ToInt32(IsolatedStorageSettings.ApplicationSettings["indexGraduate"]);
