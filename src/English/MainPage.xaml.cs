@@ -22,13 +22,6 @@ namespace English
         ApplicationBarIconButton btnPre;//上一条按钮
         ApplicationBarIconButton btnAdd;
         ApplicationBarIconButton btnNext;//下一条按钮
-        /// <summary>
-        /// Number of words the page steps through. GetPage wraps any stored index at or above it
-        /// back to 0. Because it is fixed rather than read from the list, CET4.xml needs at least
-        /// this many items; otherwise Bind reaches an index past the list and shows its error
-        /// message.
-        /// </summary>
-        int count = 2512;
         List<CET4> list;
         public MainPage()
         {
@@ -199,13 +192,12 @@ namespace English
         {
             try
             {
-                // GetPage runs before the list is loaded, so indexCET4 exists even if loading
-                // fails.
-                int index = GetPage();
                 // Only BindCET4 passes 0 and parses the XML. Stepping reuses the list already
                 // loaded.
                 if (i == 0)
                     list = GetList();
+                // GetPage wraps the stored index at the number of words loaded.
+                int index = GetPage();
                 txt_Word.Text = list[index].Word;
                 txt_Phonetic.Text = list[index].Phonetic;
                 List<string> tran = list[index].Tran;
@@ -244,7 +236,7 @@ namespace English
             if (IsolatedStorageSettings.ApplicationSettings.Contains("indexCET4"))
             {
                 index = Convert.ToInt32(IsolatedStorageSettings.ApplicationSettings["indexCET4"]);
-                if (index >= count)
+                if (index >= list.Count)
                 {
                     if (!IsolatedStorageSettings.ApplicationSettings.Contains("times1"))
                     {
