@@ -152,12 +152,12 @@ namespace English
             try
             {
                 // hardCET4 holds saved indexes, each followed by a comma; saving 17 when it holds
-                // "3," gives "3,17,". A match on the index plus its comma is treated as already
-                // saved.
+                // "3," gives "3,17,". A leading comma puts every index between two commas, so
+                // ",1," is looked for and does not match ",11,".
                 if (IsolatedStorageSettings.ApplicationSettings.Contains("hardCET4"))
                 {
                     string harsCET4 = IsolatedStorageSettings.ApplicationSettings["hardCET4"] + "";
-                    if (harsCET4.Contains(IsolatedStorageSettings.ApplicationSettings["indexCET4"] + "" + ","))
+                    if (("," + harsCET4).Contains("," + IsolatedStorageSettings.ApplicationSettings["indexCET4"] + ","))
                     {
                         MessageBox.Show("已经添加过本条，请勿重复添加！");
                         return;
