@@ -5,7 +5,6 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using English;
 using Xunit;
 
 // The app keeps its state in statics (Application.Current, ApplicationSettings): one test at a time.
