@@ -36,7 +36,9 @@ namespace System.Windows.Navigation
                 frame.RaiseNavigationFailed();
                 return false;
             }
-            string type = XDocument.Load(xaml).Root.Attribute(XamlLoader.X + "Class").Value;
+            string type;
+            using (xaml)
+                type = XDocument.Load(xaml).Root.Attribute(XamlLoader.X + "Class").Value;
             var page = (PhoneApplicationPage)Activator.CreateInstance(Application.Current.GetType().Assembly.GetType(type, true));
             if (frame.Content != null)
                 backStack.Insert(0, new JournalEntry { Page = frame.Content });
