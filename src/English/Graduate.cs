@@ -106,6 +106,7 @@ namespace English
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
             // Always opens Home.xaml on Back, whatever page came before.
+            e.Cancel = true;
             NavigationService.Navigate(new Uri("/Home.xaml", UriKind.RelativeOrAbsolute));
             base.OnBackKeyPress(e);
         }

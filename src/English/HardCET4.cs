@@ -117,6 +117,7 @@ namespace English
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
             // Back always leads to Home.xaml, not to the previous page.
+            e.Cancel = true;
             NavigationService.Navigate(new Uri("/Home.xaml", UriKind.RelativeOrAbsolute));
             base.OnBackKeyPress(e);
         }

@@ -66,7 +66,7 @@ public class Phone
     }
 
     /// <summary>
-    /// Unless the page cancels Back or navigates itself, the previous page shows; with none, the app closes.
+    /// Unless the page cancels Back, the previous page shows; with none, the app closes.
     /// </summary>
     public void Back()
     {
@@ -75,7 +75,7 @@ public class Phone
             PhoneApplicationPage page = Page;
             var e = new CancelEventArgs();
             page.PressBack(e);
-            if (!e.Cancel && Page == page && !frame.Navigation.GoBack())
+            if (!e.Cancel && !frame.Navigation.GoBack())
                 Quit();
         });
     }

@@ -175,6 +175,8 @@ namespace English.Tests
             Assert.Equal("abandon", Text(phone, "txt_Word"));
             phone.Back();
             Assert.IsType<Home>(phone.Page);
+            phone.Back();
+            Assert.True(phone.Closed);
         }
 
         [Fact]
@@ -199,6 +201,8 @@ namespace English.Tests
             Assert.Equal("accommodate", Text(phone, "txt_Word"));
             phone.Back();
             Assert.IsType<Home>(phone.Page);
+            phone.Back();
+            Assert.True(phone.Closed);
         }
 
         [Fact]
