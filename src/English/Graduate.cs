@@ -50,6 +50,7 @@ namespace English
 
             XDocument xdoc;
             xdoc = XDocument.Parse(sr.ReadToEnd());
+            sr.Close();
             // Each item must have word, phonetic, trans and progress children. A missing one makes
             // Element return null, and .Value then throws.
             IEnumerable<XElement> items = from q in xdoc.Descendants("wordbook").Descendants("item")

@@ -40,6 +40,7 @@ namespace English
             StreamResourceInfo info = Application.GetResourceStream(new Uri("/English;component/CET4.xml", UriKind.Relative));
             System.IO.StreamReader sr = new StreamReader(info.Stream);
             XDocument xdoc = XDocument.Parse(sr.ReadToEnd());
+            sr.Close();
             List<CET4> listAll = new List<CET4>();
             IEnumerable<XElement> items = from q in xdoc.Descendants("wordbook").Descendants("item")
                                           select q;

@@ -46,6 +46,7 @@ namespace English
             StreamResourceInfo Info = Application.GetResourceStream(new Uri("/English;component/CET4.xml", UriKind.Relative));
             StreamReader sr = new StreamReader(Info.Stream);
             XDocument xDoc = XDocument.Parse(sr.ReadToEnd());
+            sr.Close();
             List<CET4> words = new List<CET4>();
 
             // The document order of the item elements defines each word's index. indexCET4 and
@@ -245,7 +246,7 @@ namespace English
                     IsolatedStorageSettings.ApplicationSettings["indexCET4"] = "0";
                     index = 0;
                 }
-                if (index <= 0)
+                else if (index <= 0)
                 {
                     if (!IsolatedStorageSettings.ApplicationSettings.Contains("times1"))
                     {

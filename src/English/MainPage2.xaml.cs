@@ -38,6 +38,7 @@ namespace English
             StreamReader sr = new StreamReader(si.Stream);
             List<Graduate> list = new List<Graduate>();
             XDocument xDoc = XDocument.Parse(sr.ReadToEnd());
+            sr.Close();
             // Only item elements under wordbook are read, and they keep document order. The list
             // position is the index that is saved and marked.
             var itemList = from items in xDoc.Descendants("wordbook").
@@ -179,8 +180,7 @@ namespace English
             if (IsolatedStorageSettings.ApplicationSettings.Contains("indexGraduate"))
             {
                 page = Convert.ToInt32(IsolatedStorageSettings.ApplicationSettings["indexGraduate"]);
-                // Wrapping sets the page to 0, so the first-item check below also runs on the same
-                // call.
+                // Wrapping sets the page to 0 and shows only this notice, not the first-item one.
                 if (page >= maxPage)
                 {
                     if (!IsolatedStorageSettings.ApplicationSettings.Contains("times3"))
@@ -192,7 +192,7 @@ namespace English
                 }
                 // Zero is included here, so landing on the first item also shows this notice when
                 // the flag is absent.
-                if (page <= 0)
+                else if (page <= 0)
                 {
                     if (!IsolatedStorageSettings.ApplicationSettings.Contains("times3"))
                     {
