@@ -72,9 +72,8 @@ public class Phone
     {
         Run(() =>
         {
-            PhoneApplicationPage page = Page;
             var e = new CancelEventArgs();
-            page.PressBack(e);
+            Page.PressBack(e);
             if (!e.Cancel && !frame.Navigation.GoBack())
                 Quit();
         });
