@@ -157,8 +157,8 @@ namespace English
                 // ",1," is looked for and does not match ",11,".
                 if (IsolatedStorageSettings.ApplicationSettings.Contains("hardCET4"))
                 {
-                    string harsCET4 = IsolatedStorageSettings.ApplicationSettings["hardCET4"] + "";
-                    if (("," + harsCET4).Contains("," + IsolatedStorageSettings.ApplicationSettings["indexCET4"] + ","))
+                    string hardCET4 = IsolatedStorageSettings.ApplicationSettings["hardCET4"] + "";
+                    if (("," + hardCET4).Contains("," + IsolatedStorageSettings.ApplicationSettings["indexCET4"] + ","))
                     {
                         MessageBox.Show("已经添加过本条，请勿重复添加！");
                         return;
