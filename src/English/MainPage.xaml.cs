@@ -207,16 +207,13 @@ namespace English
                 List<Transation> trans = new List<Transation>();
                 List<string> express = list[index].Express;
                 List<Expression> expressions = new List<Expression>();
-                string tr;
                 foreach (string itemT in tran)
                 {
-                    tr = itemT;
-                    trans.Add(new Transation() { TranT = tr });
+                    trans.Add(new Transation() { TranT = itemT });
                 }
                 foreach (string itemE in express)
                 {
-                    tr = itemE;
-                    expressions.Add(new Expression() { ExpressE = tr });
+                    expressions.Add(new Expression() { ExpressE = itemE });
                 }
                 listboxTrans.ItemsSource = trans;
                 listboxExpress.ItemsSource = expressions;
