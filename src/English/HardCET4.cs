@@ -52,22 +52,22 @@ namespace English
                 string trans = item.Element("trans").Value;
                 // A trans value holds one sense or example per line.
                 string[] arrayStr = trans.Split('\n');
-                List<string> listInner1 = new List<string>();
-                List<string> listInner2 = new List<string>();
-                foreach (var tempArray in arrayStr)
+                List<string> listTran = new List<string>();
+                List<string> listExpress = new List<string>();
+                foreach (var line in arrayStr)
                 {
                     // A line containing "." counts as a meaning, even if it also contains ":".
                     // Example: "n. book" is a meaning, and "eg: read a book" becomes an
                     // expression.
-                    if (tempArray.Contains("."))
-                        listInner1.Add(tempArray);
-                    else if (tempArray.Contains(":"))
-                        listInner2.Add(tempArray);
+                    if (line.Contains("."))
+                        listTran.Add(line);
+                    else if (line.Contains(":"))
+                        listExpress.Add(line);
                     else
-                        listInner1.Add(tempArray);
+                        listTran.Add(line);
                 }
                 // The two lists keep the order the lines had in the XML.
-                listAll.Add(new CET4 { Word = word, Phonetic = phonetic, Tran = listInner1, Express = listInner2 });
+                listAll.Add(new CET4 { Word = word, Phonetic = phonetic, Tran = listTran, Express = listExpress });
             }
 
             return listAll;
