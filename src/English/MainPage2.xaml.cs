@@ -187,7 +187,7 @@ namespace English
                     {
                         MessageBox.Show("已经是最后一条，将跳入第一条！");
                     }
-                    IsolatedStorageSettings.ApplicationSettings["indexGraduate"] =0+"";
+                    IsolatedStorageSettings.ApplicationSettings["indexGraduate"] = "0";
                     page = 0;
                 }
                 // Zero is included here, so landing on the first item also shows this notice when
@@ -198,13 +198,13 @@ namespace English
                     {
                         MessageBox.Show("已经是第一条了！");
                     }
-                    IsolatedStorageSettings.ApplicationSettings["indexGraduate"] = 0 + "";
+                    IsolatedStorageSettings.ApplicationSettings["indexGraduate"] = "0";
                     page = 0;
                 }
             }
             else
             {
-                IsolatedStorageSettings.ApplicationSettings["indexGraduate"] = 0 + "";
+                IsolatedStorageSettings.ApplicationSettings["indexGraduate"] = "0";
                 page = 0;
             }
             return page;
