@@ -163,10 +163,10 @@ namespace English
                         MessageBox.Show("已经添加过本条，请勿重复添加！");
                         return;
                     }
-                    IsolatedStorageSettings.ApplicationSettings["hardCET4"] = IsolatedStorageSettings.ApplicationSettings["hardCET4"] + "" + IsolatedStorageSettings.ApplicationSettings["indexCET4"] + "" + ",";
+                    IsolatedStorageSettings.ApplicationSettings["hardCET4"] = IsolatedStorageSettings.ApplicationSettings["hardCET4"] + "" + IsolatedStorageSettings.ApplicationSettings["indexCET4"] + ",";
                 }
                 else
-                    IsolatedStorageSettings.ApplicationSettings["hardCET4"] = IsolatedStorageSettings.ApplicationSettings["indexCET4"] + "" + ",";
+                    IsolatedStorageSettings.ApplicationSettings["hardCET4"] = IsolatedStorageSettings.ApplicationSettings["indexCET4"] + ",";
                 MessageBox.Show("添加成功！");
             }
             catch
